@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//The lap and checkpoint counters, reset by WheelScript at the race's end.
+public class CarCheckpoint : MonoBehaviour {
+	public static int currentLap, currentCheckpoint;
+}
