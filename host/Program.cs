@@ -108,8 +108,8 @@ public class Host
 				case "speed": Get("Kart").transform.rigidbody.velocity = Get("Kart").transform.forward * Number(w[++i]); break;
 				case "rpm":
 					float rpm = Number(w[++i]);
-					foreach (string name in new[] { "FrontLeft", "FrontRight", "RearLeft", "RearRight" })
-						Get(name).GetComponent<WheelCollider>().rpm = rpm;
+					foreach (WheelScript wheel in Scripts().OfType<WheelScript>())
+						wheel.GetComponent<WheelCollider>().rpm = rpm;
 					break;
 				case "pref":
 					string key = w[++i], value = w[++i];

@@ -71,8 +71,10 @@ namespace UnityEngine
 		public void Rotate(float x, float y, float z)
 		{
 			Vector3 a = localEulerAngles + new Vector3(x, y, z);
-			localEulerAngles = new Vector3((a.x % 360 + 360) % 360, (a.y % 360 + 360) % 360, (a.z % 360 + 360) % 360);
+			localEulerAngles = new Vector3(Wrap(a.x), Wrap(a.y), Wrap(a.z));
 		}
+
+		static float Wrap(float degrees) { return (degrees % 360 + 360) % 360; }
 	}
 
 	public class Rigidbody : Component { public Vector3 velocity; }
