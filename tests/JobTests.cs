@@ -116,7 +116,7 @@ public class JobTests
 	[Fact]
 	public void LiftedFingerDoesNotDrive()
 	{
-		Run("race", "release 1100 50", "release 1100 50");
+		Run("race", "touch 1100 50", "release 1100 50", "");
 		Assert.Equal(0, Wheel("RearLeft").motorTorque);
 	}
 
@@ -173,7 +173,7 @@ public class JobTests
 		WheelCollider c = Wheel("RearLeft");
 		float[] Rear() { return new[] { c.brakeTorque, c.motorTorque, c.forwardFriction.stiffness, c.sidewaysFriction.stiffness, c.sidewaysFriction.extremumValue }; }
 		Assert.Equal(new[] { 200, 0, 0.05f, 0.085f, 300 }, Rear());
-		Run("race", "speed 1 hold Jump");
+		Run("race", "speed 1 hold Jump touch 1100 50");
 		Assert.Equal(new[] { 200, 0, 1, 1, 300f }, Rear());
 		Run("race", "touch 1100 50");
 		Assert.Equal(new[] { 0, 100, 1, 1, 10000f }, Rear());

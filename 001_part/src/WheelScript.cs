@@ -94,8 +94,9 @@ public class WheelScript : MonoBehaviour {
         }
 
         int touchCount = Input.touchCount;
-        // Acceleration is only assigned here and keeps its last value between touches. When both
-        // buttons are touched, reverse wins because it is checked second.
+        // Acceleration goes back to 0 each frame and is set only while a finger is on a button. When
+        // both buttons are touched, reverse wins because it is checked second.
+        acceleration = 0;
         for (int i = 0; i < touchCount; i++)
         {
             Debug.Log("touch for loop");
