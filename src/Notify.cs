@@ -29,7 +29,7 @@ public class Notify : MonoBehaviour
 
 	void Update()
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// Android's back key reports as Escape. It always opens the exit prompt, whatever panel is
 		// showing.
 		if (Input.GetKeyDown (KeyCode.Escape)) 

@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
-		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 	}
