@@ -63,13 +63,11 @@ public class WheelScript : MonoBehaviour {
             // Leaves room for the 1.5x-scaled pedal plus a half-texture margin on the right. For
             // example, screen 1280 and texture 128 give x 1024, and a 192-wide button ends at
             // 1216.
-            int pedalWidth = (Screen.width - (pedalUI.texture.width * 2));
-            pedalUI.pixelInset = new Rect(pedalWidth, 0, pedalUI.texture.width * 1.5f, pedalUI.texture.height * 1.5f);
+            pedalUI.pixelInset = new Rect(Screen.width - pedalUI.texture.width * 2, 0, pedalUI.texture.width * 1.5f, pedalUI.texture.height * 1.5f);
 
 
             // Puts the reverse button half a texture width in from the left edge.
-            int reverseWidth = (reverseUI.texture.width / 2);
-            reverseUI.pixelInset = new Rect(reverseWidth, 0, reverseUI.texture.width * 1.5f, reverseUI.texture.height * 1.5f);
+            reverseUI.pixelInset = new Rect(reverseUI.texture.width / 2, 0, reverseUI.texture.width * 1.5f, reverseUI.texture.height * 1.5f);
         }
         else
         {
@@ -130,11 +128,9 @@ public class WheelScript : MonoBehaviour {
 
 			// Subtracting the z euler angle keeps the model's yaw in line with the collider's
 			// steer angle while the model spins about x.
-			float old = wheelCollider.steerAngle - wheelTransform.localEulerAngles.z;
-
 			var angle = wheelTransform.localEulerAngles;
 
-			angle.y = old;
+			angle.y = wheelCollider.steerAngle - wheelTransform.localEulerAngles.z;
 
 			wheelTransform.localEulerAngles = angle;
 		}
@@ -248,9 +244,8 @@ public class WheelScript : MonoBehaviour {
 				SetRearSlip(1,1);
 			// A low sideways extremum lets the braked wheel slide; released, it goes back up to
 			// 10000.
-			int sideway = 300;
 			WheelFrictionCurve sidewayFric = wheelCollider.sidewaysFriction;
-			sidewayFric.extremumValue = sideway;
+			sidewayFric.extremumValue = 300;
 			wheelCollider.sidewaysFriction = sidewayFric;
 			
 			wheelCollider.brakeTorque = carScript.maxBrakeTorque;
@@ -258,9 +253,8 @@ public class WheelScript : MonoBehaviour {
 			wheelCollider.motorTorque = 0;
 			
 		}else{
-			int sideway = 10000;
 			WheelFrictionCurve sidewayFric = wheelCollider.sidewaysFriction;
-			sidewayFric.extremumValue = sideway;
+			sidewayFric.extremumValue = 10000;
 			wheelCollider.sidewaysFriction = sidewayFric;
 			wheelCollider.brakeTorque = 0;
 			SetRearSlip(myForwardFriction,mySidewayFriction);
@@ -280,14 +274,12 @@ public class WheelScript : MonoBehaviour {
 		// SteerAndMotor wheels only change here while not braked.
 		if(typeOfWheel == wheelTypes.Motor  || (typeOfWheel == wheelTypes.SteerAndMotor && !carScript.braked)){
 			
-			float stiff = currentForwardFriction;
 			WheelFrictionCurve fric =  wheelCollider.forwardFriction;
-			fric.stiffness = stiff;
+			fric.stiffness = currentForwardFriction;
 			wheelCollider.forwardFriction = fric;
 			
-			float sideway = currentSidewayFriction;
 			WheelFrictionCurve sidewayFric = wheelCollider.sidewaysFriction;
-			sidewayFric.stiffness = sideway;
+			sidewayFric.stiffness = currentSidewayFriction;
 			wheelCollider.sidewaysFriction = sidewayFric;
 			
 		}
@@ -296,14 +288,12 @@ public class WheelScript : MonoBehaviour {
 	public virtual void SetFrontSlip (float currentForwardFriction, float currentSidewayFriction){
 		if(typeOfWheel == wheelTypes.Steer || (typeOfWheel == wheelTypes.SteerAndMotor && !carScript.braked)){
 			
-			float stiff = currentForwardFriction;
 			WheelFrictionCurve fric =  wheelCollider.forwardFriction;
-			fric.stiffness = stiff;
+			fric.stiffness = currentForwardFriction;
 			wheelCollider.forwardFriction = fric;
 			
-			float sideway = currentSidewayFriction;
 			WheelFrictionCurve sidewayFric = wheelCollider.sidewaysFriction;
-			sidewayFric.stiffness = sideway;
+			sidewayFric.stiffness = currentSidewayFriction;
 			wheelCollider.sidewaysFriction = sidewayFric;
 		}
 		
