@@ -5,9 +5,9 @@ public class CarNitro : MonoBehaviour
 	void Awake()
 	{
 		slider =  GetComponent<UISlider>();
-		EventDelegate.Add(slider.onChange, MyFunc);
+		EventDelegate.Add(slider.onChange, OnSliderChange);
 	}
-	void MyFunc()
+	void OnSliderChange()
 	{	
 	}
 
