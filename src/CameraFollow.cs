@@ -20,6 +20,6 @@ public class CameraFollow : MonoBehaviour
 	/// LateUpdate runs after the kart moves in Update. Only position is copied, not rotation.
 	/// </summary>
 	private void  LateUpdate (){
-		transform.position = new Vector3 (Target.position.x, Target.position.y , Target.position.z);
+		transform.position = Target.position;
 	}
 }
