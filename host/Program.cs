@@ -1,4 +1,4 @@
-// The start: a console program doing the Unity engine's part. It builds a scene's objects as the editor scene
+// A console program doing the Unity engine's part. It builds a scene's objects as the editor scene
 // would, takes each line of standard input as one frame of input, calls the scripts' messages in Unity's order
 // and prints the scene's state. Run: dotnet run --project host -- menu|loading|race
 using System;
